@@ -57,9 +57,8 @@ namespace Forking.Helpers.Services
             var result = new List<FileUpdateInfo>();
             foreach (var file in filteredFiles)
             {
-                var fileName = file.FullName.Replace(di.FullName, "");
-                // Substring(1) strips the leading separator left after removing the root prefix.
-                fileName = fileName.Substring(1).Replace("\\", "/");
+                var fileName = Path.GetRelativePath(di.FullName, file.FullName);
+                fileName = fileName.Replace("\\", "/");
                 result.Add(new FileUpdateInfo {Name = fileName, Hash = GetHashFromFile(file.FullName), Size = file.Length});
             }
 

@@ -26,6 +26,9 @@ namespace Forking.Helpers.Tests
                 Assert.Equal(("a.txt", "900150983CD24FB0D6963F7D28E17F72", 3L), (files[0].Name, files[0].Hash, files[0].Size));
                 Assert.Equal(("sub/b.txt", "F96B697D7CB7938D525A2F31AAF161D0", 14L), (files[1].Name, files[1].Hash, files[1].Size));
                 Assert.Equal(string.Empty, Algoritms.GetHashFromFile(Path.Combine(root, "missing.txt")));
+                // A root with a trailing separator gives the same names.
+                Assert.Equal(new[] {"a.txt", "sub/b.txt"},
+                    Algoritms.GetFilesWithHashes(root + Path.DirectorySeparatorChar).Select(f => f.Name).OrderBy(n => n));
             }
             finally
             {

@@ -42,6 +42,30 @@ namespace Forking.Helpers.Tests
         }
 
         [Fact]
+        public void OverweightKeepsBreakEvenWhenTotalChangesWithOtherStakeFixed()
+        {
+            // Outcome one overweight, stake two fixed: 25 * (3 - 1) = 50, total 75.
+            var one = new Calculator {FixedRateTwo = true, OverweightTwo = false, RateTwo = 25, CoeffOne = 2, CoeffTwo = 3};
+            one.Calculate();
+            one.RateTotal = 120;
+            one.RateTotalChanged = true;
+            one.Calculate();
+
+            // Outcome two still breaks even: 120 / 3 = 40.
+            Assert.Equal((80m, 40m, 0m), (one.RateOne, one.RateTwo, one.ProfitTwo));
+
+            // Outcome two overweight, stake one fixed: 50 * (3 - 1) = 100, total 150.
+            var two = new Calculator {FixedRateOne = true, OverweightOne = false, RateOne = 50, CoeffOne = 3, CoeffTwo = 2};
+            two.Calculate();
+            two.RateTotal = 120;
+            two.RateTotalChanged = true;
+            two.Calculate();
+
+            // Outcome one still breaks even: 120 / 3 = 40.
+            Assert.Equal((40m, 80m, 0m), (two.RateOne, two.RateTwo, two.ProfitOne));
+        }
+
+        [Fact]
         public void RefreshResetsStakesAndCoefficients()
         {
             var calculator = new Calculator {FixedRateOne = true, RateOne = 50, CoeffOne = 2, CoeffTwo = 2};

@@ -264,8 +264,8 @@ namespace Forking.Helpers.Services.Forks
                     }
                     else if (RateTotalChanged)
                     {
-                        RateOne = RateTotal / CoeffOne;
-                        RateTwo = RateTotal - RateOne;
+                        RateTwo = RateTotal / CoeffTwo;
+                        RateOne = RateTotal - RateTwo;
                     }
                     else
                     {
@@ -297,7 +297,7 @@ namespace Forking.Helpers.Services.Forks
                     }
                     else if (RateTotalChanged)
                     {
-                        RateTwo = RateTotal / CoeffTwo;
+                        RateOne = RateTotal / CoeffOne;
                         RateTwo = RateTotal - RateOne;
                     }
                     else
