@@ -41,28 +41,31 @@ namespace Forking.Helpers.Tests
             Assert.Equal(0m, calculator.ProfitTwo);
         }
 
-        [Fact]
-        public void OverweightKeepsBreakEvenWhenTotalChangesWithOtherStakeFixed()
+        /// <summary>
+        /// The stake on the other outcome is fixed; after the total changes to 120 the outcome that
+        /// is not overweight still breaks even.
+        /// </summary>
+        [Theory]
+        // Outcome one overweight: 25 * (3 - 1) = 50, then 120 / 3 = 40 on outcome two.
+        [InlineData(true, 25, 80, 40)]
+        // Outcome two overweight: 50 * (3 - 1) = 100, then 120 / 3 = 40 on outcome one.
+        [InlineData(false, 50, 40, 80)]
+        public void OverweightKeepsBreakEvenWhenTotalChangesWithOtherStakeFixed(bool overweightOne, int fixedRate,
+            int rateOne, int rateTwo)
         {
-            // Outcome one overweight, stake two fixed: 25 * (3 - 1) = 50, total 75.
-            var one = new Calculator {FixedRateTwo = true, OverweightTwo = false, RateTwo = 25, CoeffOne = 2, CoeffTwo = 3};
-            one.Calculate();
-            one.RateTotal = 120;
-            one.RateTotalChanged = true;
-            one.Calculate();
+            var calculator = new Calculator
+            {
+                OverweightOne = overweightOne, OverweightTwo = !overweightOne, FixedRateOne = !overweightOne,
+                FixedRateTwo = overweightOne, RateOne = fixedRate, RateTwo = fixedRate,
+                CoeffOne = overweightOne ? 2 : 3, CoeffTwo = overweightOne ? 3 : 2
+            };
+            calculator.Calculate();
+            calculator.RateTotal = 120;
+            calculator.RateTotalChanged = true;
+            calculator.Calculate();
 
-            // Outcome two still breaks even: 120 / 3 = 40.
-            Assert.Equal((80m, 40m, 0m), (one.RateOne, one.RateTwo, one.ProfitTwo));
-
-            // Outcome two overweight, stake one fixed: 50 * (3 - 1) = 100, total 150.
-            var two = new Calculator {FixedRateOne = true, OverweightOne = false, RateOne = 50, CoeffOne = 3, CoeffTwo = 2};
-            two.Calculate();
-            two.RateTotal = 120;
-            two.RateTotalChanged = true;
-            two.Calculate();
-
-            // Outcome one still breaks even: 120 / 3 = 40.
-            Assert.Equal((40m, 80m, 0m), (two.RateOne, two.RateTwo, two.ProfitOne));
+            Assert.Equal(((decimal) rateOne, (decimal) rateTwo), (calculator.RateOne, calculator.RateTwo));
+            Assert.Equal(0m, overweightOne ? calculator.ProfitTwo : calculator.ProfitOne);
         }
 
         [Fact]
