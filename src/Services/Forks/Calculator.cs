@@ -1,5 +1,3 @@
-using Newtonsoft.Json;
-
 namespace Forking.Helpers.Services.Forks
 {
     /// <summary>
@@ -395,8 +393,6 @@ namespace Forking.Helpers.Services.Forks
             RateOne = 0m;
             RateTwo = 0m;
             RateTotal = 0m;
-            CoeffOne = 0m;
-            CoeffTwo = 0m;
             ProfitOne = 0m;
             ProfitTwo = 0m;
             OverweightOneOld = false;
