@@ -136,19 +136,15 @@ namespace Forking.Helpers.Services
 
         public static float GetPolishMiddleMaxLoss(float odds1, float odds2, string cipher1, string cipher2)
         {
-            float lossLine1, lossLine2;
-
-            var cipher = cipher1;
-            lossLine1 = IsCipherAsian(cipher)
+            var lossLine1 = IsCipherAsian(cipher1)
                 ? GetProfitWithAsianShoulder(odds1, odds2)
-                : IsCipherIntValue(cipher)
+                : IsCipherIntValue(cipher1)
                     ? GetProfitWithIntValueShoulder(odds1, odds2)
                     : float.MaxValue;
             
-            cipher = cipher2;
-            lossLine2 = IsCipherAsian(cipher)
+            var lossLine2 = IsCipherAsian(cipher2)
                 ? GetProfitWithAsianShoulder(odds2, odds1)
-                : IsCipherIntValue(cipher)
+                : IsCipherIntValue(cipher2)
                     ? GetProfitWithIntValueShoulder(odds2, odds1)
                     : float.MaxValue;
             
